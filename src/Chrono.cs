@@ -70,9 +70,7 @@ public class Chrono : MonoBehaviour {
 		// while dur is running
         while (star > 0)
         {
-            // The format "0:00" prints the plain seconds count with a colon inserted, so 75 shows
-            // as 0:75, not 1:15.
-            timers[0].text = star.ToString("0:00");
+            timers[0].text = string.Format("{0}:{1:00}", star / 60, star % 60);
             // This is a scaled wait, so the countdown halts while timeScale is 0.
             yield return new WaitForSeconds(1f);
             star--;
@@ -96,8 +94,8 @@ public class Chrono : MonoBehaviour {
 		// while dur is running
         while (lightning > 0)
         {
-            // Same seconds display and scaled one-second wait as the star timer.
-            timers[1].text = lightning.ToString("0:00");
+            // Same m:ss display and scaled one-second wait as the star timer.
+            timers[1].text = string.Format("{0}:{1:00}", lightning / 60, lightning % 60);
             yield return new WaitForSeconds(1f);
             lightning--;
         }

@@ -10,6 +10,7 @@ public class Helper : MonoBehaviour {
     void Awake()
     {
         screenSize = new Vector2(Screen.width, Screen.height);
+        isIpad = SystemInfo.deviceModel.Contains("iPad");
         // Every scene except two is a level. Level n is scene n + 1.
         AvailableLvls = Application.levelCount - 2;
         // Missing keys read as 0. This must run before LevelsPage uses the highest levels.

@@ -1,0 +1,4 @@
+public static class LevelDifficulty {
+
+	public static bool easy;
+}
