@@ -80,9 +80,15 @@ public static class Scenes
         Transform spark = Make("Spark", null).transform;
         spark.gameObject.SetActive(false);
         if (touch)
-            (manager.GetComponent<DrawLinesMobile>().round, manager.GetComponent<DrawLinesMobile>().material, manager.GetComponent<DrawLinesMobile>().spark) = (round, new Material(), spark);
+        {
+            var draw = manager.GetComponent<DrawLinesMobile>();
+            (draw.round, draw.material, draw.spark) = (round, new Material(), spark);
+        }
         else
-            (manager.GetComponent<DrawLines>().material, manager.GetComponent<DrawLines>().spark) = (new Material(), spark);
+        {
+            var draw = manager.GetComponent<DrawLines>();
+            (draw.material, draw.spark) = (new Material(), spark);
+        }
         AddBall(new Vector3(0, 6), 0, BallEditor.Zone.top);
         AddBall(new Vector3(-4, 0), 90, BallEditor.Zone.left);
         var hole = Add<Hole>("Hole", null, typeof(CircleCollider2D), typeof(AudioSource));

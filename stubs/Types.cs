@@ -1,7 +1,6 @@
 // Unity engine stand-in: the value types, services, physics and rendering parts the scripts call.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
