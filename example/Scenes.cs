@@ -133,6 +133,7 @@ public static class Scenes
         home.screenItems = Enumerable.Range(0, 9).Select(i => Make(i == 4 ? "remove" : i == 5 ? "RemoveAds" : "Item", canvas)).ToArray();
         home.GetComponent<Button>().interactable = false;
         home.GetComponent<ButtonEnabler>().delay = 1;
+        Add<LevelLoader>("Reset", canvas).type = LevelLoader.Type.reset;
     }
 
     static GameObject ExitPanel()

@@ -109,6 +109,11 @@ public class GameTests
         Assert.Equal(2, Application.loadedLevel);
         Assert.Equal(1, Manager.currLvlEasy);
         Assert.Equal(1, Time.timeScale);
+        PlayerPrefs.SetInt("noads", 1);
+        Menu();
+        Find<LevelLoader>("Easy").LoadLevel();
+        Engine.Run(.5f);
+        Assert.True(Find<Button>("Level2").interactable);
     }
 
     [Fact]
@@ -123,6 +128,10 @@ public class GameTests
         Engine.Run(.7f);
         Assert.Equal(12, Ball.current.GetComponent<Rigidbody2D>().velocity.magnitude, 3);
         Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
+        Time.timeScale = 0;
+        Scenes.DrawWall(new Vector2(-1, 1), new Vector2(1, 1));
+        Time.timeScale = 1;
+        Assert.Empty(Walls());
         for (int i = 0; i < 4; i++)
             Scenes.DrawWall(new Vector2(-1, -i), new Vector2(1, -i));
         Assert.Equal(3, Walls().Count);
@@ -170,6 +179,13 @@ public class GameTests
     [Fact]
     public void WinningTheLastHardLevelKeepsTheBonusAsScoreAndEndsOnGameOver()
     {
+        PlayerPrefs.SetInt("hard", 2);
+        Play(false);
+        Scenes.DrawWall(new Vector2(-1, -1), new Vector2(1, -1));
+        Scenes.DrawWall(new Vector2(-1, -2), new Vector2(1, -2));
+        Win();
+        Assert.Equal(0, Manager.score);
+        Assert.Equal(2, PlayerPrefs.GetInt("hard"));
         Play(false, Scenes.Levels - 1);
         Scenes.DrawWall(new Vector2(-1, -1), new Vector2(1, -1));
         Win();
@@ -217,6 +233,7 @@ public class GameTests
         var body = Ball.current.GetComponent<Rigidbody2D>();
         Manager.current.powerupDuration = 2;
         Chrono.current.UpdateChrono(1);
+        Assert.Equal("0:02", Chrono.current.timers[1].text);
         Ball.current.TemporarySpeedEdit(.5f, 2);
         Assert.Equal(5, body.velocity.magnitude, 3);
         Engine.Run(3);
@@ -253,6 +270,17 @@ public class GameTests
         Assert.Equal(0, PlayerPrefs.GetInt("easy"));
         Assert.Equal(0, LevelsPage.HighestEasyLvl);
         Assert.Equal(0, Manager.currLvlEasy);
+        Play();
+        Manager.currLevel = Scenes.Levels;
+        Find<LevelLoader>("next").LoadLevel(true);
+        Engine.Run(1);
+        Assert.Equal(Scenes.Levels + 1, Application.loadedLevel);
+        Engine.scenes = Enumerable.Range(0, 150).Select(i => "Scene" + i).ToArray();
+        Play();
+        Manager.currLevel = 145;
+        Find<LevelLoader>("Reload").LoadLevel(true);
+        Engine.Run(1);
+        Assert.Equal(141, Application.loadedLevel);
     }
 
     [Fact]
