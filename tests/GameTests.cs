@@ -177,7 +177,7 @@ public class GameTests
     }
 
     [Fact]
-    public void WinningTheLastHardLevelKeepsTheBonusAsScoreAndEndsOnGameOver()
+    public void HardWinsGiveTheBonusOnlyForAtMostOneWallKeepTheHighestAndEndOnGameOver()
     {
         PlayerPrefs.SetInt("hard", 2);
         Play(false);
