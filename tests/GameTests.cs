@@ -35,6 +35,14 @@ public class GameTests
         Engine.Run(1);
     }
 
+    // Opens the level page from the menu with the mode's start button.
+    static void LevelPage(string mode)
+    {
+        Menu();
+        Find<LevelLoader>(mode).LoadLevel();
+        Engine.Run(.5f);
+    }
+
     // Loads a level as its button does and runs until the ball is launched and on screen.
     static void Play(bool easy = true, int level = 0)
     {
@@ -55,9 +63,7 @@ public class GameTests
     public void StartFromTheMenuLoadsTheModesProgressAndOpensTheLevelPage()
     {
         PlayerPrefs.SetInt("hard", 2);
-        Menu();
-        Find<LevelLoader>("Hard").LoadLevel();
-        Engine.Run(.5f);
+        LevelPage("Hard");
         Assert.False(LevelDifficulty.easy);
         Assert.Equal(2, Manager.currLevel);
         Assert.True(Find<LevelsPage>("CanvasLevels").gameObject.activeSelf);
@@ -90,9 +96,7 @@ public class GameTests
     public void LevelPageLocksLevelsAboveTheHighestClosesAndLoadsTheChosenLevel()
     {
         PlayerPrefs.SetInt("easy", 1);
-        Menu();
-        Find<LevelLoader>("Easy").LoadLevel();
-        Engine.Run(.5f);
+        LevelPage("Easy");
         Assert.Equal("01", Find<LockedLevel>("Level1").GetComponentInChildren<TextMeshProUGUI>().text);
         Assert.True(Find<Button>("Level1").interactable);
         Assert.False(Find<Button>("Level2").interactable);
@@ -110,9 +114,7 @@ public class GameTests
         Assert.Equal(1, Manager.currLvlEasy);
         Assert.Equal(1, Time.timeScale);
         PlayerPrefs.SetInt("noads", 1);
-        Menu();
-        Find<LevelLoader>("Easy").LoadLevel();
-        Engine.Run(.5f);
+        LevelPage("Easy");
         Assert.True(Find<Button>("Level2").interactable);
     }
 
