@@ -37,7 +37,7 @@ public class DrawLines : MonoBehaviour {
 				startPos = mousePos;
 			}
 		}
-		else if (Input.GetMouseButtonUp(0))
+		if (Input.GetMouseButtonUp(0))
         {
 
 			if (!(line==null))

@@ -35,7 +35,7 @@ public class DrawLinesMobile : MonoBehaviour {
 												
 				startPos = mousePos;
 		}
-		else if (Input.GetMouseButtonUp(0))
+		if (Input.GetMouseButtonUp(0))
         {
 
 			if (!(line==null))
@@ -98,7 +98,7 @@ public class DrawLinesMobile : MonoBehaviour {
 
 			
         }
-		else if(Input.GetMouseButton(0))
+		else if(Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0))
 		{
 			if(line!=null)
 			{

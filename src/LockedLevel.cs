@@ -33,7 +33,11 @@ public class LockedLevel : MonoBehaviour {
 				GetComponent<Button>().interactable = false;
 				childRenderer.SetAlpha(0.3f);
 			}
-			else GetComponent<Button>().interactable = true;
+			else
+			{
+				GetComponent<Button>().interactable = true;
+				childRenderer.SetAlpha(1f);
+			}
 		}
 	}
 	public void LoadLevel()
