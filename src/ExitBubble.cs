@@ -5,11 +5,11 @@ public class ExitBubble : MonoBehaviour {
 	
 	GameObject bubble;
 	public GameObject ExitWindows;
-	public static ExitBubble instances;
+	public static ExitBubble instance;
 
 	void Start ()
 	{
-		instances = this;
+		instance = this;
 		bubble = transform.parent.parent.gameObject;
 		transform.parent.localScale = new Vector3 (0,0,0);
 		// Time is frozen while the exit dialog is open.
@@ -31,7 +31,7 @@ public class ExitBubble : MonoBehaviour {
 		
 		// Destroys the dialog and re-arms Escape so the next press asks to exit again.
 		Destroy (ExitWindows);
-		ExitControl.exicSwitch = true;
+		ExitControl.exitSwitch = true;
 		
 	}
 	

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class ExitControl : MonoBehaviour {
 
 	public GameObject ExitPanel;
-	public static bool exicSwitch = true;
+	public static bool exitSwitch = true;
 
 	void OnEnable()
 	{
@@ -23,11 +23,11 @@ public class ExitControl : MonoBehaviour {
 		// Escape alternates: the first press asks to exit and the next closes the open dialog.
 		if (Input.GetKeyDown(KeyCode.Escape))  
 		{
-			if(exicSwitch){
-				exicSwitch = false;
+			if(exitSwitch){
+				exitSwitch = false;
 				UnityHelper.Unity_ExitApp();
 			}else{
-				ExitBubble.instances.Close();
+				ExitBubble.instance.Close();
 			}
 
 		}

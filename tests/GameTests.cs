@@ -19,7 +19,7 @@ public class GameTests
         (Engine.language, Engine.deviceModel, Engine.openedURL) = (SystemLanguage.English, "Android", null);
         UnityHelper.Instance.physical = 5;
         UnityHelper.calls.Clear();
-        ExitControl.exicSwitch = true;
+        ExitControl.exitSwitch = true;
         Manager.score = 0;
         // Rated already, so the rate bubble does not pause the menu.
         PlayerPrefs.SetInt("rate", 1);
@@ -363,7 +363,7 @@ public class GameTests
         Engine.Run(.5f);
         Assert.Equal(1, Time.timeScale);
         Assert.DoesNotContain(Engine.objects, o => o.name == "ExitWindows");
-        Assert.True(ExitControl.exicSwitch);
+        Assert.True(ExitControl.exitSwitch);
     }
 
     [Fact]
