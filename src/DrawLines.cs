@@ -40,7 +40,7 @@ public class DrawLines : MonoBehaviour {
 		if (Input.GetMouseButtonUp(0))
         {
 
-			if (!(line==null))
+			if (line != null)
             {
 				
 				mousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);

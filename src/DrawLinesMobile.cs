@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using DG.Tweening;
 
 public class DrawLinesMobile : MonoBehaviour {
  
@@ -38,7 +39,7 @@ public class DrawLinesMobile : MonoBehaviour {
 		if (Input.GetMouseButtonUp(0))
         {
 
-			if (!(line==null))
+			if (line != null)
             {
 				
 				mousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
@@ -49,7 +50,7 @@ public class DrawLinesMobile : MonoBehaviour {
 				line.material.color = new Color(0f,0.7f,0.63f,1f);
 				// Round caps are placed at both ends and parented to the line below, so they go
 				// with it.
-				GameObject sobj = (GameObject) Instantiate(round, startPos, Quaternion.identity);
+				GameObject startObj = (GameObject) Instantiate(round, startPos, Quaternion.identity);
 				GameObject endObj = (GameObject) Instantiate(round, endPos, Quaternion.identity);
 
 				
@@ -60,14 +61,12 @@ public class DrawLinesMobile : MonoBehaviour {
 
 				// The punch vector is 10% of the line, negated: a 5-unit line gives a 0.5-unit
 				// punch back toward the start.
-				Vector3 oripos = endPos - startPos;
-				Vector3 startpos = oripos - (oripos * 0.9f);
+				Vector3 lineVector = endPos - startPos;
+				Vector3 punch = lineVector - (lineVector * 0.9f);
 
 
 
-				Vector3 tweenP;
-
-				tweenP = endPos;
+				Vector3 tweenP = endPos;
 				// The line is captured in a local because the field is set to null before the
 				// tween updates.
 				LineRenderer tweenedL = line;
@@ -75,13 +74,13 @@ public class DrawLinesMobile : MonoBehaviour {
 
 				// Each tween update moves the line's end vertex and its cap; the collider keeps
 				// the unpunched end.
-				DG.Tweening.TweenSettingsExtensions.OnUpdate(DG.Tweening.DOTween.Punch(() => tweenP, x => tweenP = x, -startpos, 0.6f, 9, 0.3f), () => {
+				DOTween.Punch(() => tweenP, x => tweenP = x, -punch, 0.6f, 9, 0.3f).OnUpdate(() => {
 					tweenedL.SetPosition(1, tweenP);
 					endObj.transform.position = tweenP;
 				});
 
 
-				sobj.transform.SetParent(line.transform);
+				startObj.transform.SetParent(line.transform);
 				endObj.transform.SetParent(line.transform);
 
 
