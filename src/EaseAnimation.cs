@@ -56,10 +56,10 @@ public class EaseAnimation : MonoBehaviour {
 		StartCoroutine (EnumExecute (ignoreTimescale));
 	}
 
-	IEnumerator EnumExecute (bool its) {
+	IEnumerator EnumExecute (bool ignoreTimescale) {
 		
 		// Real-time waits let delays finish during a pause.
-		if(its)
+		if(ignoreTimescale)
 			yield return StartCoroutine(MyCoroutine.WaitForRealSeconds (delay));
 		else
 			yield return new WaitForSeconds(delay);
@@ -68,37 +68,37 @@ public class EaseAnimation : MonoBehaviour {
 		{
 		case AnimType.Position:
 			// SetAutoKill(false) keeps the tween alive after finishing so it can be played
-			// backwards; SetUpdate(its) lets it run while timeScale is 0.
-			myTween = transform.DOLocalMove(to, duration).SetEase(easeType).OnComplete(myFunction).SetAutoKill(false).SetUpdate(its);
+			// backwards; SetUpdate(ignoreTimescale) lets it run while timeScale is 0.
+			myTween = transform.DOLocalMove(to, duration).SetEase(easeType).OnComplete(OnAnimationComplete).SetAutoKill(false).SetUpdate(ignoreTimescale);
 			break;
 
 		case AnimType.Anchor:
-			myTween = GetComponent<RectTransform>().DOAnchorPos (to, duration).SetEase(easeType).OnComplete(myFunction).SetAutoKill(false).SetUpdate(its);
+			myTween = GetComponent<RectTransform>().DOAnchorPos (to, duration).SetEase(easeType).OnComplete(OnAnimationComplete).SetAutoKill(false).SetUpdate(ignoreTimescale);
 			break;
 			
 		case AnimType.Rotation:
 			// Only z comes from "to"; x and y keep the rotation captured at Start.
-			myTween = transform.DOLocalRotate(new Vector3(originalRot.x, originalRot.y, to.z), duration, RotateMode.Fast).SetEase(easeType).OnComplete(myFunction).SetAutoKill(false).SetUpdate(its);
+			myTween = transform.DOLocalRotate(new Vector3(originalRot.x, originalRot.y, to.z), duration, RotateMode.Fast).SetEase(easeType).OnComplete(OnAnimationComplete).SetAutoKill(false).SetUpdate(ignoreTimescale);
 			break;
 					
 		case AnimType.Scale:
-			myTween = transform.DOScale(to, duration).SetEase(easeType).OnComplete(myFunction).SetAutoKill(false).SetUpdate(its);
+			myTween = transform.DOScale(to, duration).SetEase(easeType).OnComplete(OnAnimationComplete).SetAutoKill(false).SetUpdate(ignoreTimescale);
 			break;
 
 		case AnimType.UIscale:
-			myTween = GetComponent<RectTransform>().DOScale(to, duration).SetEase(easeType).OnComplete(myFunction).SetAutoKill(false).SetUpdate(its);
+			myTween = GetComponent<RectTransform>().DOScale(to, duration).SetEase(easeType).OnComplete(OnAnimationComplete).SetAutoKill(false).SetUpdate(ignoreTimescale);
 			break;
 
 		case AnimType.fade:
-			myTween = GetComponent<CanvasGroup>().DOFade(to.x, duration).SetEase(easeType).OnComplete(myFunction).SetAutoKill(false).SetUpdate(its);
+			myTween = GetComponent<CanvasGroup>().DOFade(to.x, duration).SetEase(easeType).OnComplete(OnAnimationComplete).SetAutoKill(false).SetUpdate(ignoreTimescale);
 			break;
 		}
 	}
-	void myFunction()
+	void OnAnimationComplete()
 	{
 	}
 
-	IEnumerator enumFunction()
+	IEnumerator EnumPlayBackwards()
 	{
 		// Waits each frame until the shared flag is set, then reverses the tween.
 		while(!ReadyToBackward){
@@ -106,7 +106,7 @@ public class EaseAnimation : MonoBehaviour {
 
 		myTween.PlayBackwards();
 	}
-	IEnumerator enumFunction2()
+	IEnumerator EnumMenuPlayBackwards()
 	{
 		while(!MenuReadyToBackward){
 			yield return null;
