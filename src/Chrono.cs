@@ -65,7 +65,6 @@ public class Chrono : MonoBehaviour {
     /// </summary>
     IEnumerator StartStarTimer()
     {
-        int x = star;
  
 		// while dur is running
         while (star > 0)
@@ -89,7 +88,6 @@ public class Chrono : MonoBehaviour {
     /// </summary>
     IEnumerator StartlightningTimer()
     {
-        int x = lightning;
  
 		// while dur is running
         while (lightning > 0)

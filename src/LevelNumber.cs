@@ -8,7 +8,7 @@ public class LevelNumber : MonoBehaviour
     {
         // On GameOver, show the current level. In a level scene, show the scene index minus one.
         // Padded to two digits, so 7 shows as 07.
-        var better = Application.loadedLevelName == "GameOver" ? Manager.currLevel : Application.loadedLevel - 1;
-        GetComponent<TMPro.TextMeshProUGUI>().text = better.ToString("00");
+        var level = Application.loadedLevelName == "GameOver" ? Manager.currLevel : Application.loadedLevel - 1;
+        GetComponent<TMPro.TextMeshProUGUI>().text = level.ToString("00");
 	}
 }
