@@ -90,7 +90,7 @@ public class LevelLoader : MonoBehaviour {
         else
         {
             PlayAdTip.Instances.ShowWinOpen();
-            UnityEngine.Debug.Log("电量为空时  不能进行");
+            Debug.Log("电量为空时  不能进行");
         }
 	}
 
@@ -106,7 +106,7 @@ public class LevelLoader : MonoBehaviour {
 			// With ads removed, items named remove or RemoveAds are left as they are.
 			if(PlayerPrefs.GetString("removeads")=="open"){
 				if( obj.name=="remove"|| obj.name=="RemoveAds"){
-					UnityEngine.Debug.Log("-----------------已经购买了removeAd  不显示 计费点");
+					Debug.Log("-----------------已经购买了removeAd  不显示 计费点");
 					continue;
 				}
 			}

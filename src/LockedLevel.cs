@@ -20,7 +20,7 @@ public class LockedLevel : MonoBehaviour {
 		// Buttons at or past the available level count hide themselves.
 		if (transform.GetSiblingIndex() >= Helper.AvailableLvls)
 			gameObject.SetActive(false);
-		if (gameObject.activeSelf == true)
+		if (gameObject.activeSelf)
 		{
 			myTextUI.text = myGridPos.ToString("00");
 			// With noads set, the lock check is skipped and the button keeps its current state.
@@ -50,7 +50,7 @@ public class LockedLevel : MonoBehaviour {
         // Speeds up the scaled-time close animation. The 0.5 s wait below is scaled too: 0.5 / 20
         // = 0.025 real seconds.
         Time.timeScale = 20;
-        if (UnityEngine.Application.loadedLevelName!="MainMenu")
+        if (Application.loadedLevelName!="MainMenu")
         LevelLoader.Reloader.CloseScreen(false);
 		
 		yield return new WaitForSeconds(0.5f);
